@@ -14,9 +14,10 @@ while ((word = Console.ReadLine()) != null)
         case "close": m.SetMapMode(Minimap.MapMode.Small); break;
         case "vegvisir": new Vegvisir().Interact(false); break;
         case "hold": new Vegvisir().Interact(true); break;
+        case "table": new MapTable().OnRead(false); break;
         case "scroll": m.UpdateMap(1, 0, true); break;
         case "drag": m.UpdateMap(0, 1, true); break;
-        default: Console.WriteLine("words: map close vegvisir hold scroll drag"); continue;
+        default: Console.WriteLine("words: map close vegvisir hold table scroll drag"); continue;
     }
     Console.WriteLine($"{m.m_mode} zoom {Plugin.f_largeZoom.GetValue(m)} offset {Plugin.f_mapOffset.GetValue(m)}{(Plugin.MapLocked ? " locked" : "")}");
 }

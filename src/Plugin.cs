@@ -118,4 +118,14 @@ namespace NoFreeMaps
             Plugin.AllowMap = false;
         }
     }
+
+    [HarmonyPatch(typeof(MapTable), "OnRead")]
+    static class PatchMapTable
+    {
+        static void Postfix(bool __result)
+        {
+            if (__result)
+                Plugin.OpenMapFromTable();
+        }
+    }
 }

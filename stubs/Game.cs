@@ -32,3 +32,9 @@ public class Vegvisir
         return true;
     }
 }
+
+public class MapTable
+{
+    // A held key does nothing; a read succeeds.
+    public bool OnRead(bool hold) => !hold;
+}

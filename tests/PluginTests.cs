@@ -41,4 +41,16 @@ public class PluginTests
         m.SetMapMode(Minimap.MapMode.Large);
         Assert.Equal(Minimap.MapMode.Small, m.m_mode);
     }
+
+    [Fact]
+    public void TableReadOpensAtItsZoomAndOffsetLocked()
+    {
+        m.UpdateMap(1, 1, true);
+        Assert.True(new MapTable().OnRead(false));
+        Assert.Equal(Minimap.MapMode.Large, m.m_mode);
+        m.UpdateMap(1, 1, true);
+        Assert.Equal(2f, Zoom);
+        Assert.Equal(1f, OffsetX);
+        Assert.True(Plugin.MapLocked);
+    }
 }
